@@ -3,6 +3,19 @@ using System;
 namespace FIRDesigner
 {
 	/// <summary>
+	/// The weighting windows that FilterFIR can apply, in the order of the window list.
+	/// </summary>
+	public enum FilterWindowTypes
+	{
+		Rectangular,
+		Bartlett,
+		Hanning,
+		Hamming,
+		Blackman,
+		Kaiser
+	}
+
+	/// <summary>
 	/// The symmetric FIR lowpass or high pass filter class.
 	/// </summary>
 	public class FilterFIR
