@@ -53,7 +53,7 @@ namespace FIRDesigner
         private void picMain_Paint(object sender, PaintEventArgs e)
         {
             PictureBox picMain = sender as PictureBox;
-            this.g = picMain.CreateGraphics();
+            this.g = (e != null) ? e.Graphics : picMain.CreateGraphics();
 
             // Clear screen picture box first.
             this.g.Clear(Color.Black);
