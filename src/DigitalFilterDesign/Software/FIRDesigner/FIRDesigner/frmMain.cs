@@ -912,7 +912,7 @@ namespace FIRDesigner
             }
             string modName;
             modName = sfdSave.FileName.Remove(sfdSave.FileName.Length - 2);
-            modName = modName.Substring(modName.LastIndexOf('\\') + 1);
+            modName = Path.GetFileName(modName);
 
             string coeffContent = null;
             if (isLP)
