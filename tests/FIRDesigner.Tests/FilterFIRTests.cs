@@ -17,6 +17,9 @@ namespace FIRDesigner.Tests
             Assert.Equal(65, fir.Taps);
             Assert.Equal(1.0, sum, 2);
             Assert.Equal(0.0, fir.FreqResp(0, out mag, out phase), 1);
+            // A symmetric 65-tap filter delays by 32 samples: phase = -32*pi*f.
+            fir.FreqResp(0.01, out mag, out phase);
+            Assert.Equal(-0.32 * Math.PI, phase, 9);
         }
 
         [Fact]

@@ -107,7 +107,7 @@ namespace FIRDesigner
 			}
 
 			magResp = Math.Sqrt(re*re+rs*rs);
-			phaseResp = Math.Atan2(re, rs);
+			phaseResp = Math.Atan2(-rs, re);
 			
 			return 10*Math.Log10(re*re+rs*rs);
 		}
