@@ -56,7 +56,8 @@ namespace FIRDesigner.Tests
         [Fact]
         public void ImpulseGivesTheTapsBackInOrder()
         {
-            FilterFIR fir = new FilterFIR(true, FilterWindowTypes.Kaiser, 7.0, 17, 0.25);
+            // An even-length high-pass has antisymmetric taps, so their order shows.
+            FilterFIR fir = new FilterFIR(false, FilterWindowTypes.Kaiser, 7.0, 16, 0.25);
             for (int i = 0; i < fir.Taps; i++)
             {
                 Assert.Equal(fir[i], fir.Filter(i == 0 ? 1.0 : 0.0), 12);

@@ -79,11 +79,11 @@ namespace FIRDesigner
 			for (ii=0; ii<taps-1; ii++)
 			{
 				delay[ii]=delay[ii+1]; 
-				sum += delay[ii]*pulseResp[ii];
+				sum += delay[ii]*pulseResp[taps-1-ii];
 			}	
 
 			delay[ii]=dataIn;
-			return sum+delay[ii]*pulseResp[ii];
+			return sum+delay[ii]*pulseResp[0];
 		}
 		/// <summary>
 		/// Obtain the normalized frequenc response its magnitiude and phase.
