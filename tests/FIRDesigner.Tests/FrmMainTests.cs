@@ -148,6 +148,9 @@ namespace FIRDesigner.Tests
                 Assert.Contains("prod_0p500000000000000 <= mp;", v);
                 Assert.Contains("Out <= delay[0] - prod_0p500000000000000;", v);
                 Assert.Contains("delay[0] <= delay[1] + mp;", v);
+                args[1] = 64;
+                Call(form, "stepedTransposedFIRGen", args);
+                Assert.StartsWith("@00000000\t4000000000000000", (string)args[3]);
             }
         }
     }

@@ -575,7 +575,7 @@ namespace FIRDesigner
 
             for (i = 0; i < nChkCoeffs; i++ )
             {
-                intData = (long)Math.Round(csdFuncList[i] * (1L << (dataWidth - 1)));
+                intData = (long)Math.Round(csdFuncList[i] * (1UL << (dataWidth - 1)));
                 dataFile.AppendLine("@" + (i).ToString("X8") + "\t" + intData.ToString("X" + hexDigs.ToString()));
             }
             coeffRomContent = dataFile.ToString();
