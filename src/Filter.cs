@@ -119,7 +119,7 @@ namespace FIRDesigner
 		/// </summary>
 		/// <param name="x">Input number.</param>
 		/// <returns>The value of the modified Bessel function at x.</returns>
-		private double kaiserino(double x)
+		private double besselI0(double x)
 		{
 			int i;
 
@@ -210,11 +210,9 @@ namespace FIRDesigner
 			// parameter checks;
 			if (normalizedCutoffFreq <= 0.0 || normalizedCutoffFreq >= 1.0)
 			{
-				ArgumentOutOfRangeException
-					argException = new ArgumentOutOfRangeException(
-						"normalizedCutoffFreq", normalizedCutoffFreq,
-						"normalizedCutoffFreq should fall into (0.0, 1.0)");
-				throw argException;
+				throw new ArgumentOutOfRangeException(
+					"normalizedCutoffFreq", normalizedCutoffFreq,
+					"normalizedCutoffFreq should fall into (0.0, 1.0)");
 			}
 			
 			pulseResp = new double[numTaps];
@@ -306,23 +304,20 @@ namespace FIRDesigner
 					break;
 
 				case FilterWindowTypes.Kaiser:
-					double divisor = kaiserino(kaiserBeta);
-					double channel;
+					double divisor = besselI0(kaiserBeta);
+					double besselArg;
 					for (ii=0; ii<numTaps; ii++)
 					{
-						channel = kaiserBeta * Math.Sqrt(1.0 - 
+						besselArg = kaiserBeta * Math.Sqrt(1.0 - 
 							Math.Pow(1.0-(2.0*ii/(numTaps-1)), 2.0));
-						window[ii] = kaiserino(channel)/divisor;
+						window[ii] = besselI0(besselArg)/divisor;
 					}
 					break;
 
 				default:
-					ArgumentNullException 
-						argException1 = new ArgumentNullException("windowType",
-							"the FilterWindowType: "+windowType.ToString()
-							+"has not be implemented so far.");
-
-					throw argException1;
+					throw new ArgumentNullException("windowType",
+						"the FilterWindowType: "+windowType.ToString()
+						+"has not be implemented so far.");
 			}
 			
 			for (ii=0; ii<numTaps; ii++)
