@@ -30,7 +30,7 @@ namespace FIRDesigner
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            cmbWindow.SelectedIndex = 3;
+            cmbWindow.SelectedIndex = (int)FilterWindowTypes.Hamming;
             btnApply_Click(btnApply, null);
         }
 
@@ -38,7 +38,7 @@ namespace FIRDesigner
         {
             ComboBox sdr = sender  as ComboBox;
             
-            if (sdr.SelectedIndex == 5)
+            if (sdr.SelectedIndex == (int)FilterWindowTypes.Kaiser)
             {
                 label3.Enabled = true;
                 numKaiserBeta.Enabled = true;
@@ -885,7 +885,7 @@ namespace FIRDesigner
             note.AppendLine("// The file including:");
             note.AppendLine("//   ◆  a " + coeffs.Count + " taps FIR " + (rdoLowPass.Checked ? "low pass" : "high pass") + 
                 " filter module based on " + cmbWindow.Text + " window " +
-                (cmbWindow.SelectedIndex == 5 ? "(beta=" + numKaiserBeta.Value.ToString("0.000") + ")" : ""));
+                (cmbWindow.SelectedIndex == (int)FilterWindowTypes.Kaiser ? "(beta=" + numKaiserBeta.Value.ToString("0.000") + ")" : ""));
             note.AppendLine("//         and it's normalized (to half Freq_sample) cut off frequency is " + numWc.Value + ".");
             if (isLP == true)
             {
