@@ -77,31 +77,30 @@ namespace FIRDesigner
                     0, (float)(f * picMain.Width), picMain.Height);
             }
 
-            double Freq, Phase, Delay;
+            double prevRes, Mag, Phase;
 
-            resMax = Freq = (float)fir.FreqResp(0, out Phase, out Delay);
             int totalCalcs = fir.Taps * 8;
-            double curFreq;
+            double curRes;
             int x1, x2;
             int y1, y2;
-            resMax = Freq = (float)fir.FreqResp(0, out Phase, out Delay);
+            resMax = prevRes = (float)fir.FreqResp(0, out Mag, out Phase);
             for (int i = 1; i <= totalCalcs; i++)
             {
-                curFreq = (float)fir.FreqResp(((float)(i)) / totalCalcs, out Phase, out Delay);
+                curRes = (float)fir.FreqResp(((float)(i)) / totalCalcs, out Mag, out Phase);
 
                 x1 = ((i - 1) * picMain.Width) / totalCalcs;
                 x2 = ((i)*picMain.Width) / totalCalcs;
 
-                y1 = (int)(picMain.Height * (-0.0075 * Freq + 0.05));
-                y2 = (int)(picMain.Height * (-0.0075 * curFreq + 0.05));
+                y1 = (int)(picMain.Height * (-0.0075 * prevRes + 0.05));
+                y2 = (int)(picMain.Height * (-0.0075 * curRes + 0.05));
                 if (y1 != y2 || x1 != x2)
                 {
                     this.g.DrawLine(this.p, x1, y1, x2, y2);
                 }
-                Freq = curFreq;
-                if (Freq > resMax)
+                prevRes = curRes;
+                if (prevRes > resMax)
                 {
-                    resMax = Freq;
+                    resMax = prevRes;
                 }
             }
         }
@@ -111,10 +110,10 @@ namespace FIRDesigner
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             fir = new FilterFIR(this.rdoLowPass.Checked, (FilterWindowTypes)cmbWindow.SelectedIndex,
                 (double)numKaiserBeta.Value, (int)numOrder.Value + 1, (double)numWc.Value);
-            double Phase, Delay;
-            fir.FreqResp(5000.0 / 11025.0, out Phase, out Delay);
-            fir.FreqResp(2500.0 / 11025.0, out Phase, out Delay);
-            fir.FreqResp(1250.0 / 11025.0, out Phase, out Delay);
+            double Mag, Phase;
+            fir.FreqResp(5000.0 / 11025.0, out Mag, out Phase);
+            fir.FreqResp(2500.0 / 11025.0, out Mag, out Phase);
+            fir.FreqResp(1250.0 / 11025.0, out Mag, out Phase);
 
             for (int i = 0; i < fir.Taps; i++)
             {
