@@ -237,7 +237,7 @@ namespace FIRDesigner
             bool search0;
 
             strDW = dataWidth.ToString();
-            strLenMinus1 = (dataWidth - 1).ToString(); ;
+            strLenMinus1 = (dataWidth - 1).ToString();
             vc = Math.Abs(coeff);
             vs = Math.Sign(coeff);
 
@@ -401,11 +401,9 @@ namespace FIRDesigner
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             int nCoeffs = coeffs.Length;
             string coeffOrMultResName;
-            int dw = dataWidth;
-            string strMaxDW, strMaxDWMinus1, strShiftC;
+            string strMaxDW, strShiftC;
 
-            strMaxDW = (dw - 1).ToString();
-            strMaxDWMinus1 = (dataWidth - 1).ToString();
+            strMaxDW = (dataWidth - 1).ToString();
             strShiftC = "0";
 
             foreach (double c in coeffs)
@@ -421,7 +419,7 @@ namespace FIRDesigner
                         // Name and generate CSD multipier function code listing.
                         string funcName;
                         funcName = moduleName + "_" + csdMultName(cs);
-                        sb.Append(csdMultGen(cs, dw, funcName));
+                        sb.Append(csdMultGen(cs, dataWidth, funcName));
                         // Record current multiplier function to prevent duplicated function generation.
                         csdFuncList.Add(cs);
                     }
@@ -436,8 +434,8 @@ namespace FIRDesigner
             sb.AppendLine("    input Clock,");      // Clock
             sb.AppendLine("    input ClkEn,");      // Clock enable
             sb.AppendLine("    input AsyncRst,");   // Asynchronous reset
-            sb.AppendLine("    input signed [" + strMaxDWMinus1 + ":0] In,");  // Input
-            sb.AppendLine("    output reg signed [" + strMaxDWMinus1 + ":0] Out");  // Output
+            sb.AppendLine("    input signed [" + strMaxDW + ":0] In,");  // Input
+            sb.AppendLine("    output reg signed [" + strMaxDW + ":0] Out");  // Output
             sb.AppendLine(");");
             sb.AppendLine();
 
