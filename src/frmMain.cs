@@ -541,18 +541,15 @@ namespace FIRDesigner
             string coeffOrMultResName;
             int nChkCoeffs;
             int nSteps;
-            double prevOp;
             byte hexDigs;
             long intData;
 
             // Generate CSD functions.
-            foreach (double c1 in coeffs)
+            foreach (double coeff in coeffs)
             {
-                prevOp = (double)c1;
-
-                if (prevOp != 0)
+                if (coeff != 0)
                 {
-                    c = Math.Abs(prevOp);
+                    c = Math.Abs(coeff);
 
                     if (!csdFuncList.Contains(c))
                     {
@@ -565,7 +562,7 @@ namespace FIRDesigner
             nChkCoeffs = csdFuncList.Count;
 
             // The total number of outer loop steps.
-            nSteps = (int)Math.Ceiling(Math.Log((double)nChkCoeffs, 2));
+            nSteps = (int)Math.Ceiling(Math.Log(nChkCoeffs, 2));
 
             // Calculation the number of hexadecimal digiart by input data width.
             hexDigs = (byte)((dataWidth + 3) / 4);
@@ -703,69 +700,68 @@ namespace FIRDesigner
                     scriptVerilog.AppendLine("            begin");
 
                     j = 0;
-                    foreach (double c1 in coeffs)
+                    foreach (double coeff in coeffs)
                     {
-                        prevOp = (double)c1;
                         if (j == 0)
                         {
-                            if (prevOp == 0)
+                            if (coeff == 0)
                             {
                                 scriptVerilog.AppendLine("                Out <= delay[0];");
                             }
                             else
                             {
-                                if (Math.Abs(prevOp) == csdFuncList[nChkCoeffs - 1])
+                                if (Math.Abs(coeff) == csdFuncList[nChkCoeffs - 1])
                                 {
                                     coeffOrMultResName = "mp";
                                 }
                                 else
                                 {
-                                    coeffOrMultResName = "prod_" + Math.Abs(prevOp).ToString("0.000000000000000").Replace('.', 'p');
+                                    coeffOrMultResName = "prod_" + Math.Abs(coeff).ToString("0.000000000000000").Replace('.', 'p');
                                 }
-                                scriptVerilog.AppendLine("                Out <= delay[0]" + (Math.Sign(prevOp) == 1 ? " + " : " - ") +
+                                scriptVerilog.AppendLine("                Out <= delay[0]" + (Math.Sign(coeff) == 1 ? " + " : " - ") +
                                     coeffOrMultResName + ";");
                             }
                         }
                         else if (j == coeffs.Length - 1)
                         {
-                            if (prevOp == 0)
+                            if (coeff == 0)
                             {
                                 scriptVerilog.AppendLine("                delay[" + (j - 1).ToString() + "] <= 1'b0;");
                             }
                             else
                             {
-                                if (Math.Abs(prevOp) == csdFuncList[nChkCoeffs - 1])
+                                if (Math.Abs(coeff) == csdFuncList[nChkCoeffs - 1])
                                 {
                                     coeffOrMultResName = "mp";
                                 }
                                 else
                                 {
-                                    coeffOrMultResName = "prod_" + Math.Abs(prevOp).ToString("0.000000000000000").
+                                    coeffOrMultResName = "prod_" + Math.Abs(coeff).ToString("0.000000000000000").
                                                             Replace('.', 'p');
                                 }
-                                scriptVerilog.AppendLine("                delay[" + (j - 1) + "] <= " + (Math.Sign(prevOp) == 1 ? " + " : " - ") +
+                                scriptVerilog.AppendLine("                delay[" + (j - 1) + "] <= " + (Math.Sign(coeff) == 1 ? " + " : " - ") +
                                     coeffOrMultResName + ";");
                             }
                         }
                         else
                         {
-                            if (prevOp == 0)
+                            if (coeff == 0)
                             {
                                 scriptVerilog.AppendLine("                delay[" + (j - 1) + "] <= delay[" + j + "];");
                             }
                             else
                             {
-                                if (Math.Abs(prevOp) == csdFuncList[nChkCoeffs - 1])
+                                if (Math.Abs(coeff) == csdFuncList[nChkCoeffs - 1])
                                 {
                                     coeffOrMultResName = "mp";
                                 }
                                 else
                                 {
-                                    coeffOrMultResName = "prod_" + Math.Abs(prevOp).ToString("0.000000000000000").
+                                    coeffOrMultResName = "prod_" + Math.Abs(coeff).ToString("0.000000000000000").
                                                             Replace('.', 'p');
                                 }
                                 scriptVerilog.AppendLine("                delay[" + (j - 1) + "] <= delay[" + j + "]" +
-                                    (Math.Sign(prevOp) == 1 ? " + " : " - ") + coeffOrMultResName + ";");
+                                    (Math.Sign(coeff) == 1 ? " + " : " - ") + coeffOrMultResName + ";");
                             }
                         }
                         j++;
