@@ -799,7 +799,7 @@ namespace FIRDesigner
         private void btnGenCode_Click(object sender, EventArgs e)
         {
             int i;
-            double valVal;
+            double val;
             double scl;     // To avoid overflow, after quantisation, coefficents are scaled by this scale.
             if (chkCoeffScl.Checked)
             {
@@ -816,10 +816,10 @@ namespace FIRDesigner
                 {
                     if (str.Length > 0)
                     {
-                        valVal = Double.Parse(str);
-                        if(Math.Abs(valVal) < 1.0)
+                        val = Double.Parse(str);
+                        if(Math.Abs(val) < 1.0)
                         {
-                            coeffs.Add(valVal * scl);
+                            coeffs.Add(val * scl);
                         }
                         else
                         {
