@@ -439,18 +439,18 @@ namespace FIRDesigner
             sb.AppendLine(");");
             sb.AppendLine();
 
-            // 6.2.2 Transversal part.
+            // Transversal part.
             sb.AppendLine("    reg signed [" + strMaxDW + ":0] delay[" + (nCoeffs - 2) + ":0];");
 
-            // 6.2.3 Multiplication part.
-            // 6.2.3.1 Work result variables.
+            // Multiplication part.
+            // Work result variables.
             foreach (double c in csdFuncList)
             {
                 sb.AppendLine("    wire signed [" + strMaxDW + ":0] prod_" + c.ToString("0.000000000000000").Replace('.', 'p') + ";");
             }
             sb.AppendLine();
 
-            // 6.2.3.2 Multipliers.
+            // Multipliers.
             foreach (double c in csdFuncList)
             {
                 sb.Append("    " + moduleName + "_" + csdMultName(c) + " mult" +
@@ -460,7 +460,7 @@ namespace FIRDesigner
             }
             sb.AppendLine();
 
-            // 6.2.4 Intergration
+            // Intergration
             sb.AppendLine("    always@(posedge Clock or posedge AsyncRst)");
             sb.AppendLine("    begin");
             sb.AppendLine("        if(AsyncRst)");
@@ -524,7 +524,7 @@ namespace FIRDesigner
             sb.AppendLine("    end");
             sb.AppendLine();
 
-            // 6.2.6 Tail statement section.
+            // Tail statement section.
             sb.AppendLine("endmodule");
             sb.AppendLine();
 
