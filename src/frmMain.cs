@@ -302,7 +302,7 @@ namespace FIRDesigner
                 }
                 else 
                 {
-                    codeCSD[i] = 0;
+                    codeCSD[0] = 0;
                 }
             }
             else
